@@ -41,7 +41,7 @@ namespace LorbeNo
                 // Default path is a site-root file; a "LorbeNoConfig" connection string
                 // replaces it only when lockItem is true and the string is not empty.
                 ConnectionStringSettings css = new ConnectionStringSettings();
-                string xmlpath = "\\LorbeNoConfig.xml";
+                string xmlpath = "/LorbeNoConfig.xml";
                 css = System.Configuration.ConfigurationManager.ConnectionStrings["LorbeNoConfig"];
                 if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
                     xmlpath = css.ConnectionString.ToString();

@@ -53,10 +53,9 @@ namespace TestLorbeNo
             PieCharts2.RightWidth = 120;
             PieCharts2.CutlineGap = 10;
             PieCharts2.CutlineTop = 20;
-            // The flags are combined with a bitwise OR, so each label shows both the name with its
-            // percentage and the raw value. The percentage is taken over the six values, which
-            // total 16302. For example, 6517 / 16302 comes to about 40%.
-            PieCharts2.OutTextStyle = ChartsBase.ShowInfoStyle.NamePercent | ChartsBase.ShowInfoStyle.Value;
+            // Each label shows the name, its percentage and the raw value. The percentage is taken
+            // over the six values, which total 16302. For example, 6517 / 16302 comes to about 40%.
+            PieCharts2.OutTextStyle = ChartsBase.ShowInfoStyle.Title_Percent_Value;
             PieCharts2.Diameter = 200;
             PieCharts2.DataSource = ht;
             PieCharts2.ShowView();
@@ -71,7 +70,7 @@ namespace TestLorbeNo
             part.RightWidth = 120;
             part.CutlineGap = 10;
             part.CutlineTop = 20;
-            part.OutTextStyle = ChartsBase.ShowInfoStyle.NamePercent | ChartsBase.ShowInfoStyle.Value;
+            part.OutTextStyle = ChartsBase.ShowInfoStyle.Title_Percent_Value;
             part.Diameter = 200;
             part.DataSource = ht;
             binddiv.InnerHtml = part.GetInnerHTML(this);
@@ -203,7 +202,7 @@ namespace TestLorbeNo
             LineCharts1.AppendInfo = DateTime.Now.ToString("生成时间:MM/dd hh:mm");
             LineCharts1.AppendInfoColor = Color.Gray;
             LineCharts1.AllAvgLineStyle = ChartsBase.LineStyle.None; //不开启整体平均线(设置为:虚线[开启])
-            LineCharts1.AvgLineStyle = ChartsBase.LineStyle.DotDot; //开启X轴平均线(坐标数量【分组数量】有限制)
+            LineCharts1.AvgLineStyle = ChartsBase.LineStyle.DottedLine; //开启X轴平均线(坐标数量【分组数量】有限制)
             LineCharts1.IsCutlineShow = false;
             LineCharts1.RightWidth = 10;
             LineCharts1.BottomHeith = 40;
@@ -219,7 +218,7 @@ namespace TestLorbeNo
             // The same item source is drawn twice. Group2 here and Group1 on LineCharts3 change
             // only which dimension forms the groups. Their region comments describe one as grouped
             // by date and the other as grouped by engine.
-            LineCharts1.GroupStyle = ChartsBase.GroupStyles.Group1;
+            LineCharts1.GroupStyle = ChartsBase.GroupStyles.Row;
             LineCharts1.ShowView();
 
 
@@ -241,7 +240,7 @@ namespace TestLorbeNo
             BarCharts1.ScaleLenght = 8;
             BarCharts1.XLineStyle = ChartsBase.LineStyle.None;
             BarCharts1.BarBorderStyle = ChartsBase.LineStyle.None;
-            BarCharts1.GroupStyle = ChartsBase.GroupStyles.Group2;
+            BarCharts1.GroupStyle = ChartsBase.GroupStyles.Column;
             BarCharts1.DataSource = hst;
             BarCharts1.ShowView();
             #endregion
@@ -261,12 +260,12 @@ namespace TestLorbeNo
             LineCharts2.YGroupCount = 7;
             LineCharts2.RightWidth = 100;
             LineCharts2.IsPointInfo = false;
-            LineCharts2.LineShowStyle = ChartsBase.LineShowStyles.Smoothing;
+            LineCharts2.LineShowStyle = ChartsBase.LineShowStyles.SmoothBorken;
             LineCharts2.NodeSize = 0;
             LineCharts2.YLineStyle = ChartsBase.LineStyle.None;
             LineCharts2.XLineStyle = ChartsBase.LineStyle.None;
             LineCharts2.DataSource = item;
-            LineCharts2.GroupStyle = ChartsBase.GroupStyles.Group2;
+            LineCharts2.GroupStyle = ChartsBase.GroupStyles.Column;
             LineCharts2.ShowView();
             //根据搜索引擎分组按ChartsDataLists
             LineCharts3.Title = "2012年12月(17,18,19)日搜索引擎折线图";
@@ -285,7 +284,7 @@ namespace TestLorbeNo
             // the library as given.
             LineCharts3.NodeSize = -6;
             LineCharts3.DataSource = item;
-            LineCharts3.GroupStyle = ChartsBase.GroupStyles.Group1;
+            LineCharts3.GroupStyle = ChartsBase.GroupStyles.Row;
             LineCharts3.ShowView();
             #endregion
 
@@ -313,7 +312,7 @@ namespace TestLorbeNo
             BarCharts2.IsPointInfo = false;
             BarCharts2.XLineStyle = ChartsBase.LineStyle.None;
             BarCharts2.BarBorderStyle = ChartsBase.LineStyle.None;
-            BarCharts2.GroupStyle = ChartsBase.GroupStyles.Group2;
+            BarCharts2.GroupStyle = ChartsBase.GroupStyles.Column;
             BarCharts2.DataSource = dic;
             BarCharts2.ShowView();
             //根据搜索引擎分组按Dictionary
@@ -336,7 +335,7 @@ namespace TestLorbeNo
             BarCharts3.IsPointInfo = false;
             BarCharts3.YLineStyle = ChartsBase.LineStyle.None;
             BarCharts3.XLineStyle = ChartsBase.LineStyle.None;
-            BarCharts3.GroupStyle = ChartsBase.GroupStyles.Group1;
+            BarCharts3.GroupStyle = ChartsBase.GroupStyles.Row;
             BarCharts3.DataSource = dic;
             BarCharts3.ShowView();
 
