@@ -717,7 +717,7 @@ namespace LorbeNo
             if (Chartslists.Values != null && Chartslists.Values.Count > 0)
             {
                 //图片生成
-                if (!IsUpdate || string.IsNullOrEmpty(Barpath))
+                if (!IsUpdate && !string.IsNullOrEmpty(Barpath))
                 {
                     // This branch only fixes ImgStr and checks for an existing file. The file is
                     // written later, in the save step.

@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -13,11 +12,11 @@ namespace LorbeNo.Tests
         {
             Site site = Site.Open(Path.Combine(Site.Root, "002_TestLorbeNo", "src"));
             string html = site.Get("Default.aspx");
-            MatchCollection imgs = Regex.Matches(html, "<img width='(\\d+)px' height='(\\d+)px'[^>]*src='data:image/png;base64,([^']*)'");
+            MatchCollection imgs = Site.Images(html);
             Assert.Equal(9, imgs.Count);
             foreach (Match m in imgs)
             {
-                using (Bitmap png = new Bitmap(new MemoryStream(Convert.FromBase64String(m.Groups[3].Value))))
+                using (Bitmap png = Site.Png(m.Groups[3].Value))
                 {
                     Assert.Equal(int.Parse(m.Groups[1].Value), png.Width);
                     Assert.Equal(int.Parse(m.Groups[2].Value), png.Height);
