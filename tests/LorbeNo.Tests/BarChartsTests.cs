@@ -5,10 +5,6 @@ namespace LorbeNo.Tests
 {
     public class BarChartsTests
     {
-        private static readonly int Red = Color.FromArgb(255, 0, 0).ToArgb();
-        private static readonly int Blue = Color.FromArgb(0, 0, 255).ToArgb();
-        private static readonly int White = Color.White.ToArgb();
-
         /// <summary>
         /// Columns a (20) and b (40) in one row x, drawn at 10 a step of 20 px: bars 40 and 80 px
         /// over the 5 px initial gap, up from the x axis at y 250, in 20 px cells from x 55.
@@ -28,10 +24,10 @@ namespace LorbeNo.Tests
             using (Bitmap png = Draw("Column"))
             {
                 // Group a: its bar fills x 58-71 from y 205; group b, one empty cell later, x 98-111 from y 165.
-                Assert.Equal(Red, png.GetPixel(65, 206).ToArgb());
-                Assert.Equal(White, png.GetPixel(65, 203).ToArgb());
-                Assert.Equal(Red, png.GetPixel(105, 166).ToArgb());
-                Assert.Equal(White, png.GetPixel(105, 163).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), png.GetPixel(65, 206).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), png.GetPixel(65, 203).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), png.GetPixel(105, 166).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), png.GetPixel(105, 163).ToArgb());
             }
         }
 
@@ -41,9 +37,9 @@ namespace LorbeNo.Tests
             using (Bitmap png = Draw("Row"))
             {
                 // One group x: bar a in the first colour, bar b in the next cell in the second.
-                Assert.Equal(Red, png.GetPixel(65, 206).ToArgb());
-                Assert.Equal(Blue, png.GetPixel(85, 166).ToArgb());
-                Assert.Equal(White, png.GetPixel(105, 166).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), png.GetPixel(65, 206).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), png.GetPixel(85, 166).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), png.GetPixel(105, 166).ToArgb());
             }
         }
 

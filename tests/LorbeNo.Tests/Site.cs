@@ -6,6 +6,10 @@ using System.Web;
 using System.Web.Hosting;
 using Xunit;
 
+// Mono's System.Drawing can fail (NullReferenceException in ImageCodecInfo.GetImageEncoders)
+// when two threads save a PNG at once, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LorbeNo.Tests
 {
     /// <summary>
