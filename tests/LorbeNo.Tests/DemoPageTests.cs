@@ -10,7 +10,10 @@ namespace LorbeNo.Tests
         [Fact]
         public void DefaultPageShowsNineChartsAsPngDataUris()
         {
-            Site site = Site.Open(Path.Combine(Site.Root, "002_TestLorbeNo", "src"));
+            // The site's own page and web.config, beside its TestLorbeNo.dll and LorbeNo.dll.
+            string root = Path.Combine(Site.Root, "002_TestLorbeNo", "src");
+            Site site = Site.Create("Default.aspx", File.ReadAllText(Path.Combine(root, "Default.aspx")),
+                "web.config", File.ReadAllText(Path.Combine(root, "web.config")));
             string html = site.Get("Default.aspx");
             MatchCollection imgs = Site.Images(html);
             Assert.Equal(9, imgs.Count);

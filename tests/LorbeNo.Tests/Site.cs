@@ -31,24 +31,18 @@ namespace LorbeNo.Tests
             }
         }
 
-        /// <summary>Opens a site folder; this assembly is copied into its bin so the domain can load Site.</summary>
-        public static Site Open(string dir)
-        {
-            string bin = Path.Combine(dir, "bin");
-            Directory.CreateDirectory(bin);
-            File.Copy(typeof(Site).Assembly.Location, Path.Combine(bin, "LorbeNo.Tests.dll"), true);
-            return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", dir);
-        }
-
         /// <summary>
         /// Writes a new site under a temp folder from name/content pairs (a null content makes just
-        /// the folder), with LorbeNo.dll in its bin.
+        /// the folder), with LorbeNo.dll, the demo site's TestLorbeNo.dll and this assembly (so the
+        /// domain can load Site) in its bin.
         /// </summary>
         public static Site Create(params string[] files)
         {
             string dir = Path.Combine(Path.GetTempPath(), "lorbeno-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "bin"));
-            File.Copy(typeof(ChartsBase).Assembly.Location, Path.Combine(dir, "bin", "LorbeNo.dll"));
+            string bin = Path.Combine(dir, "bin");
+            Directory.CreateDirectory(bin);
+            foreach (Type type in new[] { typeof(ChartsBase), typeof(TestLorbeNo._Default), typeof(Site) })
+                File.Copy(type.Assembly.Location, Path.Combine(bin, Path.GetFileName(type.Assembly.Location)));
             for (int i = 0; i < files.Length; i += 2)
             {
                 string path = Path.Combine(dir, files[i]);
@@ -56,7 +50,7 @@ namespace LorbeNo.Tests
                 if (files[i + 1] != null)
                     File.WriteAllText(path, files[i + 1]);
             }
-            return Open(dir);
+            return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", dir);
         }
 
         /// <summary>The physical folder of this site.</summary>
@@ -99,10 +93,10 @@ namespace LorbeNo.Tests
         }
 
         /// <summary>Runs one request and returns the response body.</summary>
-        public string Get(string page, string query = "")
+        public string Get(string page)
         {
             StringWriter writer = new StringWriter();
-            HttpRuntime.ProcessRequest(new SimpleWorkerRequest(page, query, writer));
+            HttpRuntime.ProcessRequest(new SimpleWorkerRequest(page, "", writer));
             return writer.ToString();
         }
 
