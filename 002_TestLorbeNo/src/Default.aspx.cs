@@ -215,7 +215,7 @@ namespace TestLorbeNo
             LineCharts1.YGroupLength = 26;
             LineCharts1.YGroupCount = 7;
             LineCharts1.DataSource = hst;
-            // The same item source is drawn twice. Group2 here and Group1 on LineCharts3 change
+            // The same item source is drawn twice. Column on LineCharts2 and Row on LineCharts3 change
             // only which dimension forms the groups. Their region comments describe one as grouped
             // by date and the other as grouped by engine.
             LineCharts1.GroupStyle = ChartsBase.GroupStyles.Row;
