@@ -818,7 +818,7 @@ namespace LorbeNo
                         }
                         if (IsScale)
                         {
-                            g.DrawLine(new Pen(Color.Black), pointHorVer.X, pointHorVer.Y - YInitGap - (float)YGroupLength * i,
+                            g.DrawLine(Pens.Black, pointHorVer.X, pointHorVer.Y - YInitGap - (float)YGroupLength * i,
                               pointHorVer.X + 5, pointHorVer.Y - YInitGap - (float)YGroupLength * i);
                         }
 
@@ -849,19 +849,21 @@ namespace LorbeNo
                     //刻度值
                     if (IsScale)
                     {
-                        g.DrawLine(new Pen(Color.Black), xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
+                        g.DrawLine(Pens.Black, xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
                     }
                     //条形图的边框颜色
                     Pen borderbarPen = new Pen(Color.Black);
                     bool extheresult1 = GetPenStyle(borderbarPen, BarBorderStyle);
                     borderbarPen.Color = BarBorderColor;
                     Rectangle rt1 = new Rectangle();
+                    format.Dispose();
                     format = new StringFormat();
                     format.Alignment = StringAlignment.Center;
                     int cutlineleft = 0, cutlinetop = 0;
                     int cutlineWidth = 0, cutlineHeight = 0;
                     Pen cutlineBorderPen = new Pen(Color.Black);
                     bool flag = this.GetPenStyle(cutlineBorderPen, this.cutlineBorder);
+                    cutlineBorderPen.Color = CutlineBorderColor;
                     foreach (ChartsColumn c in d1.Columns)
                     {
                         // Before every group except the first, ApartGroupCount empty cells of
@@ -876,7 +878,7 @@ namespace LorbeNo
                                     g.DrawLine(pen, xtick, pointHorVer.Y, xtick, pointVerV.Y);
                                 if (IsScale)
                                 {
-                                    g.DrawLine(new Pen(Color.Black), xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
+                                    g.DrawLine(Pens.Black, xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
                                 }
                             }
                         }
@@ -894,13 +896,13 @@ namespace LorbeNo
                                         g.DrawLine(pen, xtick, pointHorVer.Y, xtick, pointVerV.Y);
                                     if (isScale)
                                     {
-                                        g.DrawLine(new Pen(Color.Black), xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
+                                        g.DrawLine(Pens.Black, xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
                                     }
                                 }
                             }
                             // Bars are measured from YMinValue, so a value equal to YMinValue
-                            // gives a bar only YInitGap tall. The value tip shows this offset
-                            // value, not the raw one.
+                            // gives a bar only YInitGap tall. The value tip adds YMinValue back
+                            // to show the raw value.
                             double value = d1[c, r] - yMinValue;
 
                             xtick += (int)XGroupLength;
@@ -909,7 +911,7 @@ namespace LorbeNo
                             if (result1)
                                 g.DrawLine(pen, xtick, pointHorVer.Y, xtick, pointVerV.Y);
                             // This tick at the end of each bar cell is drawn whatever IsScale is.
-                            g.DrawLine(new Pen(Color.Black), xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
+                            g.DrawLine(Pens.Black, xtick, pointHorVer.Y, xtick, pointHorVer.Y - 5);
                             //条形图长度
                             int llen = (int)(TopHeith + Heith - YGroupLength * value / (YGroupValue / YGroupLength) / YGroupLength - YInitGap), lhei = (int)(YGroupLength * value / (YGroupValue / YGroupLength) / YGroupLength + YInitGap);
                             // Colour is chosen by the bar's position in its group, so the n-th row
@@ -934,8 +936,10 @@ namespace LorbeNo
                                 infoFormat.Alignment = StringAlignment.Far;
                                 // The tip is anchored at the bar's top edge, aligned far on both
                                 // axes, so it sits above the bar and ends at the cell centre.
-                                g.DrawString(Math.Round(value, 2).ToString(), InfoTextFont, new SolidBrush(InfoTextColor),
-                                    (float)(rt1.X + XGroupLength / 2d), rt1.Y, infoFormat);
+                                using (SolidBrush infoBrush = new SolidBrush(InfoTextColor))
+                                    g.DrawString(Math.Round(value + yMinValue, 2).ToString(), InfoTextFont, infoBrush,
+                                        (float)(rt1.X + XGroupLength / 2d), rt1.Y, infoFormat);
+                                infoFormat.Dispose();
                             }
                             //绘画示例图
                             if (row == 0)
@@ -1054,24 +1058,29 @@ namespace LorbeNo
                     //横坐标的单位
                     if (XUnit != string.Empty && !string.IsNullOrEmpty(XUnit) && XUnit.Trim() != "")
                     {
+                        format.Dispose();
                         format = new StringFormat();
                         // The unit is placed half a font size below the right end of the x axis
                         // and right-aligned to it.
                         pointVerH.Y = pointVerH.Y + fonthei / 2;
                         format.LineAlignment = StringAlignment.Near;
                         format.Alignment = StringAlignment.Far;
-                        g.DrawString(XUnit, InfoTextFont, new SolidBrush(InfoTextColor), pointVerH, format);
+                        using (SolidBrush unitBrush = new SolidBrush(InfoTextColor))
+                            g.DrawString(XUnit, InfoTextFont, unitBrush, pointVerH, format);
                     }
                     //纵坐标的单位
                     if (YUnit != string.Empty && !string.IsNullOrEmpty(YUnit) && YUnit.Trim() != "")
                     {
+                        format.Dispose();
                         format = new StringFormat();
                         // The unit is placed left of the top of the y axis and right-aligned.
                         pointVerV.X = pointVerV.X - fonthei / 2;
                         format.LineAlignment = StringAlignment.Near;
                         format.Alignment = StringAlignment.Far;
-                        g.DrawString(YUnit, InfoTextFont, new SolidBrush(InfoTextColor), pointVerV, format);
+                        using (SolidBrush unitBrush = new SolidBrush(InfoTextColor))
+                            g.DrawString(YUnit, InfoTextFont, unitBrush, pointVerV, format);
                     }
+                    borderpen.Dispose(); brushText.Dispose(); pen.Dispose(); borderbarPen.Dispose(); cutlineBorderPen.Dispose(); format.Dispose();
                     //保存
                     if (!string.IsNullOrEmpty(Barpath))
                     {

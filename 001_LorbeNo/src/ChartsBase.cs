@@ -30,10 +30,12 @@ namespace LorbeNo
         /// </summary>
         public ChartsBase()
         {
-            // The XML palette and paths are read once per AppDomain: the first instance clears the
-            // flag set by the static constructor. The check-and-clear is not locked, so two
-            // instances built at once on different threads can both read the file.
-            if ( isstatic )
+            // The XML palette and paths are read once per AppDomain: the first instance built
+            // inside a request clears the flag set by the static constructor. The check-and-clear
+            // holds the palette's lock, so an instance built at once on another thread waits for
+            // the whole palette.
+            lock ( colors )
+            if ( isstatic && System.Web.HttpContext.Current != null )
             {
                 isstatic = false;
 
@@ -46,7 +48,7 @@ namespace LorbeNo
                 if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
                     xmlpath = css.ConnectionString.ToString();
                 // A new Page is built only to reach Server.MapPath, so this needs a live
-                // HttpContext; building the control outside a request fails here.
+                // HttpContext; an instance built outside a request leaves the file to a later one.
                 Page p = new Page();
                 xmlpath = p.Page.Server.MapPath(xmlpath);
                 if ( File.Exists(xmlpath) )
@@ -1276,9 +1278,9 @@ namespace LorbeNo
                         stringFormat.Alignment = StringAlignment.Center;
                         break;
                 }
-                // The brush and StringFormat made here are not disposed, so each call leaves GDI
-                // objects to the finalizer.
-                g.DrawString(Title, TitleFont, new SolidBrush(TitleColor), sw, sh, stringFormat);
+                using (SolidBrush titleBrush = new SolidBrush(TitleColor))
+                    g.DrawString(Title, TitleFont, titleBrush, sw, sh, stringFormat);
+                stringFormat.Dispose();
             }
             if ( IsAppendInfo && !string.IsNullOrEmpty(AppendInfo) && AppendInfo.Trim() != "" )
             {
@@ -1302,7 +1304,9 @@ namespace LorbeNo
                         sh = AppendInfoTop;
                         break;
                 }
-                g.DrawString(AppendInfo, AppendInfoFont, new SolidBrush(AppendInfoColor), sw, sh, stringFormat);
+                using (SolidBrush appendInfoBrush = new SolidBrush(AppendInfoColor))
+                    g.DrawString(AppendInfo, AppendInfoFont, appendInfoBrush, sw, sh, stringFormat);
+                stringFormat.Dispose();
             }
         }
         /// <summary>

@@ -699,8 +699,8 @@ namespace LorbeNo {
             #endregion
             Int32 height = this.GetHeight();
             Int32 width = this.GetWidth();
-            // The bitmap and graphics objects are disposed at the end. The pens and brushes
-            // created inside are not wrapped in using blocks.
+            // The bitmap and graphics objects are disposed at the end. The pens, brushes and
+            // formats created inside are disposed once they are done with.
             using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(width, height)) {
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(img)) {
 
@@ -765,7 +765,7 @@ namespace LorbeNo {
                                         rightDownPoint.X, rightDownPoint.Y - this.YInitGap - i * (Single)YGroupLength);
                         }
                         if (this.IsScale) {//画刻度
-                            g.DrawLine(new Pen(Color.Black), leftDownPoint.X, leftDownPoint.Y - this.YInitGap - i * (Single)YGroupLength,
+                            g.DrawLine(Pens.Black, leftDownPoint.X, leftDownPoint.Y - this.YInitGap - i * (Single)YGroupLength,
                                         leftDownPoint.X + 5, leftDownPoint.Y - this.YInitGap - i * (Single)YGroupLength);
                         }
                         // Only every YTextSeparateCount-th level gets a label. The setter forces
@@ -779,6 +779,7 @@ namespace LorbeNo {
                     }
                     #endregion
 
+                    indexFormat.Dispose();
                     indexFormat = new System.Drawing.StringFormat();
                     indexFormat.Alignment = StringAlignment.Center;
 
@@ -789,6 +790,7 @@ namespace LorbeNo {
 
                     #region x轴刻度
                     //算出x轴折点显示的y轴的点
+                    indexLinePen.Dispose();
                     indexLinePen = new System.Drawing.Pen(System.Drawing.Color.Black);
                     isIndexLine = this.GetPenStyle(indexLinePen, this.XLineStyle);
                     // Holds one overall-average point per row (x group). It is only filled in the
@@ -809,7 +811,7 @@ namespace LorbeNo {
                                  leftDownPoint.Y);
                         }
                         if (this.IsScale) {//画刻度
-                            g.DrawLine(new Pen(Color.Black), tempX, leftDownPoint.Y, tempX,
+                            g.DrawLine(Pens.Black, tempX, leftDownPoint.Y, tempX,
                                  leftDownPoint.Y - 5);
                         }
                         // Vertical text is switched on inside the loop, but the same format object
@@ -830,7 +832,7 @@ namespace LorbeNo {
                         for (Int32 j = 0; j < charts.Columns.Count; j++) {
                             // The value is shifted by YMinValue before mapping, so YMinValue sits
                             // on the lowest tick and values below it fall under that tick. The
-                            // label drawn at this point shows the shifted value, not the raw one.
+                            // label drawn at this point adds YMinValue back to show the raw value.
                             Double temp = charts[charts.Rows[k], charts.Columns[j]] - this.YMinValue;
                             // Maps a value to a pixel row: the expression reduces to TopHeith +
                             // Heith - temp * YGroupLength / YGroupValue - YInitGap, so each
@@ -841,17 +843,17 @@ namespace LorbeNo {
                             Int32 temp2 = (Int32)(this.TopHeith + this.Heith - this.YGroupLength * temp / (YGroupValue / YGroupLength) / YGroupLength - YInitGap);
                             cachePoints[j, k] = new Point(tempX, temp2);
                             if (this.IsPointInfo) {//显示折点信息
-                                g.DrawString(Math.Round(temp, 2).ToString(), this.InfoTextFont, new System.Drawing.SolidBrush(this.InfoTextColor), cachePoints[j, k], formatColumns);
+                                g.DrawString(Math.Round(temp + this.YMinValue, 2).ToString(), this.InfoTextFont, analysisTextBrush, cachePoints[j, k], formatColumns);
                             }
                             // YMinValue is added back, so the group average is built from raw
-                            // values while the point positions above use shifted ones.
+                            // values; it is shifted again when mapped below.
                             avg += temp + this.YMinValue;
                         }
                         //将算出的平均值算出他的折点值
                         avg /= charts.Columns.Count;
-                        // Uses the same mapping as the per-point positions, but applied to the raw
-                        // average, which is not shifted by YMinValue.
-                        Int32 temp3 = (Int32)(this.TopHeith + this.Heith - this.YGroupLength * avg / (YGroupValue / YGroupLength) / YGroupLength - YInitGap);
+                        // Uses the same mapping as the per-point positions, on the average
+                        // shifted by YMinValue like the points.
+                        Int32 temp3 = (Int32)(this.TopHeith + this.Heith - this.YGroupLength * (avg - this.YMinValue) / (YGroupValue / YGroupLength) / YGroupLength - YInitGap);
                         allPoints[k] = new Point(tempX, temp3);
                     }
                     #endregion
@@ -874,13 +876,14 @@ namespace LorbeNo {
                             // with a negative size, and zero draws no node at all.
                             if (this.NodeSize != 0 && this.NodeSize >= -100 && this.NodeSize <= 100) {
                                 if (this.NodeSize > 0) {
-                                    g.FillEllipse(new System.Drawing.SolidBrush(this.InfoTextColor),
+                                    g.FillEllipse(analysisTextBrush,
                                         allPoints[j].X - NodeSize / 2, allPoints[j].Y - NodeSize / 2,
                                         (Single)this.NodeSize, (Single)this.NodeSize);
                                 } else {
-                                    g.DrawEllipse(new System.Drawing.Pen(this.InfoTextColor),
-                                        allPoints[j].X - NodeSize / 2, allPoints[j].Y - NodeSize / 2,
-                                        (Single)this.NodeSize, (Single)this.NodeSize);
+                                    using (System.Drawing.Pen nodePen = new System.Drawing.Pen(this.InfoTextColor))
+                                        g.DrawEllipse(nodePen,
+                                            allPoints[j].X - NodeSize / 2, allPoints[j].Y - NodeSize / 2,
+                                            (Single)this.NodeSize, (Single)this.NodeSize);
                                 }
                             }
                             if (this.IsPointInfo) {//布局提示信息
@@ -892,7 +895,7 @@ namespace LorbeNo {
                                     avg += charts[charts.Columns[i], charts.Rows[j]];
                                 }
                                 avg /= charts.Columns.Count;
-                                g.DrawString(Math.Round(avg, 2).ToString(), this.InfoTextFont, new System.Drawing.SolidBrush(this.InfoTextColor), allPoints[j], formatColumns);
+                                g.DrawString(Math.Round(avg, 2).ToString(), this.InfoTextFont, analysisTextBrush, allPoints[j], formatColumns);
                             }
                         }
                     }
@@ -900,6 +903,7 @@ namespace LorbeNo {
 
                     #region 画折线图
                     Int32 jacketLeft = 0;
+                    indexLinePen.Dispose();
                     indexLinePen = new System.Drawing.Pen(System.Drawing.Color.Black);
                     isIndexLine = this.GetPenStyle(indexLinePen, this.LineStyles);
                     Color colors = new System.Drawing.Color();
@@ -934,9 +938,10 @@ namespace LorbeNo {
                                         lines[j].X - NodeSize / 2, lines[j].Y - NodeSize / 2,
                                         (Single)this.NodeSize, (Single)this.NodeSize);
                                 } else {
-                                    g.DrawEllipse(new System.Drawing.Pen(colors),
-                                        lines[j].X - NodeSize / 2, lines[j].Y - NodeSize / 2,
-                                        (Single)this.NodeSize, (Single)this.NodeSize);
+                                    using (System.Drawing.Pen nodePen = new System.Drawing.Pen(colors))
+                                        g.DrawEllipse(nodePen,
+                                            lines[j].X - NodeSize / 2, lines[j].Y - NodeSize / 2,
+                                            (Single)this.NodeSize, (Single)this.NodeSize);
                                 }
                             }
                             avgCg += charts[charts.Columns[i], charts.Rows[j]];
@@ -947,17 +952,19 @@ namespace LorbeNo {
                             #region 画平均线
                             // The series average is over rows. With zero rows it is NaN.
                             Double cg = avgCg / charts.Rows.Count;
-                            // Same value-to-pixel mapping as the points, applied to the raw series
-                            // average without the YMinValue shift.
-                            Int32 temp2 = (Int32)(this.TopHeith + this.Heith - this.YGroupLength * cg / (YGroupValue / YGroupLength) / YGroupLength - YInitGap);
+                            // Same value-to-pixel mapping as the points, on the series average
+                            // shifted by YMinValue like them.
+                            Int32 temp2 = (Int32)(this.TopHeith + this.Heith - this.YGroupLength * (cg - this.YMinValue) / (YGroupValue / YGroupLength) / YGroupLength - YInitGap);
                             g.DrawLine(extPen, leftDownPoint.X, temp2, rightDownPoint.X, temp2);
                             System.Drawing.StringFormat indexFormat2 = new System.Drawing.StringFormat();
                             indexFormat2.LineAlignment = StringAlignment.Center;
                             indexFormat2.Alignment = StringAlignment.Far;
                             // The average is labelled at the left axis, right-aligned so that the
                             // text ends at the axis.
-                            g.DrawString(Math.Round(cg, 2).ToString(), this.InfoTextFont,
-                                new SolidBrush(extPen.Color), leftDownPoint.X, temp2, indexFormat2);
+                            using (SolidBrush avgBrush = new SolidBrush(extPen.Color))
+                                g.DrawString(Math.Round(cg, 2).ToString(), this.InfoTextFont,
+                                    avgBrush, leftDownPoint.X, temp2, indexFormat2);
+                            indexFormat2.Dispose();
                             #endregion
                         }
                         // Needs two or more points for DrawLines or DrawCurve. A single point
@@ -1088,6 +1095,7 @@ namespace LorbeNo {
                             }
                         }
                         #endregion
+                        extPen.Dispose();
                     }
 
                     #endregion
@@ -1103,8 +1111,10 @@ namespace LorbeNo {
                         rightDownPoint.Y = rightDownPoint.Y + height2 / 2;
                         indexFormat2.LineAlignment = StringAlignment.Near;
                         indexFormat2.Alignment = StringAlignment.Far;
-                        g.DrawString(XUnit, this.InfoTextFont, new SolidBrush(this.InfoTextColor),
-                            rightDownPoint, indexFormat2);
+                        using (SolidBrush unitBrush = new SolidBrush(this.InfoTextColor))
+                            g.DrawString(XUnit, this.InfoTextFont, unitBrush,
+                                rightDownPoint, indexFormat2);
+                        indexFormat2.Dispose();
                     }
 
                     if (this.YUnit != String.Empty && !String.IsNullOrEmpty(YUnit) && this.YUnit.Trim() != "") {
@@ -1114,8 +1124,10 @@ namespace LorbeNo {
                         leftTopPoint.X = leftTopPoint.X - height2 / 2;
                         indexFormat2.LineAlignment = StringAlignment.Near;
                         indexFormat2.Alignment = StringAlignment.Far;
-                        g.DrawString(YUnit, this.InfoTextFont, new SolidBrush(this.InfoTextColor),
-                            leftTopPoint, indexFormat2);
+                        using (SolidBrush unitBrush = new SolidBrush(this.InfoTextColor))
+                            g.DrawString(YUnit, this.InfoTextFont, unitBrush,
+                                leftTopPoint, indexFormat2);
+                        indexFormat2.Dispose();
                     }
                     #endregion
 
@@ -1138,6 +1150,7 @@ namespace LorbeNo {
                         }
                     }
                     #endregion
+                    pen.Dispose(); analysisTextBrush.Dispose(); indexLinePen.Dispose(); indexFormat.Dispose(); formatColumns.Dispose(); pen1.Dispose();
 
                     #region 输出图片到页面
                     // With a path set, the PNG is written to the mapped folder and referenced by

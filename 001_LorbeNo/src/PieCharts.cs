@@ -88,11 +88,10 @@ namespace LorbeNo
         /// <returns></returns>
         private static bool objnull(ChartsValue c)
         {
-            // Reading Value on a null reference throws, and the catch turns that into false. So
-            // null, or a negative Value, counts as empty.
+            // Only null counts as empty; any Value, negative ones included, is compared.
             try
             {
-                if (c.Value >= 0)
+                if ((object)c != null)
                 {
                     return true;
                 }
@@ -782,15 +781,15 @@ namespace LorbeNo
 
                     # region 图表内容显示
                     # region 图表生成
-                    // The sum taken here sets the scale for every slice. A zero sum makes c and h
-                    // infinite or NaN, so an all-zero data set draws nothing that makes sense.
+                    // The sum taken here sets the scale for every slice. A zero sum gives every
+                    // slice 0 degrees and 0%, so an all-zero data set draws no slice.
                     double z = Chartslists.GetSum();
                     // Degrees per unit of value. For example, if the values sum to 80, c is 4.5,
                     // so a value of 20 gets a 90 degree slice.
-                    double c = 360 / z;
+                    double c = z != 0 ? 360 / z : 0;
                     // Percent per unit of value. With a sum of 80, h is 1.25, so a value of 20 is
                     // labelled 25%.
-                    double h = 100 / z;
+                    double h = z != 0 ? 100 / z : 0;
                     double s = 0;
                     int jc = 0;
                     Color color = new Color();
@@ -861,7 +860,8 @@ namespace LorbeNo
                             double r2 = this.Diameter / 5;
                             PointF point = TextRead(sf, jdu, r2, cp);
 
-                            backGound.DrawString(litlestr, InTextFont, new SolidBrush(InTextColor), point, sf);
+                            using (SolidBrush textBrush = new SolidBrush(InTextColor))
+                                backGound.DrawString(litlestr, InTextFont, textBrush, point, sf);
                         }
                         if (!string.IsNullOrEmpty(bigstr) && bigstr.Trim() != "")
                         {
@@ -871,7 +871,8 @@ namespace LorbeNo
                             double r2 = this.Diameter / 2;
                             PointF point = TextRead(sf, jdu, r2, cp);
 
-                            backGound.DrawString(bigstr, OutTextFont, new SolidBrush(OutTextColor1), point, sf);
+                            using (SolidBrush textBrush = new SolidBrush(OutTextColor1))
+                                backGound.DrawString(bigstr, OutTextFont, textBrush, point, sf);
                         }
                         
                         # region 示例图绘制
@@ -906,7 +907,8 @@ namespace LorbeNo
                                         // far, plus 15 px of padding.
                                         TempRealityWidth = outws+15;
                                     }
-                                    backGound.DrawString(outshow, CutlineInfoTextFont, new SolidBrush(CutlineInfoTextColor), TempWidth + CutlineRight + CutlineWidth, linewidth);
+                                    using (SolidBrush textBrush = new SolidBrush(CutlineInfoTextColor))
+                                        backGound.DrawString(outshow, CutlineInfoTextFont, textBrush, TempWidth + CutlineRight + CutlineWidth, linewidth);
                                 }
                             }
                             else
@@ -923,7 +925,8 @@ namespace LorbeNo
                                 }
                                 string outshow = GetStringInfo(cv.Column.Title, Math.Round(cv.Value, 2).ToString(), Math.Round(cv.Value * h, 2).ToString() + "%", CutlineTextStyle);
                                 if (!string.IsNullOrEmpty(outshow) && outshow.Trim() != "")
-                                    backGound.DrawString(outshow, CutlineInfoTextFont, new SolidBrush(CutlineInfoTextColor), truewidth + CutlineRight + CutlineWidth, TempHeight);
+                                    using (SolidBrush textBrush = new SolidBrush(CutlineInfoTextColor))
+                                        backGound.DrawString(outshow, CutlineInfoTextFont, textBrush, truewidth + CutlineRight + CutlineWidth, TempHeight);
                                 // This runs even when outshow is empty, so every entry still
                                 // advances gens by the swatch and spacing.
                                 gens += GetCharacterWidth(outshow, (int)this.CutlineInfoTextFont.Size) + CutlineWidth + CutlineRight*3;
@@ -944,7 +947,9 @@ namespace LorbeNo
                         StringFormat sff = new StringFormat();
 
                         sff.Alignment = StringAlignment.Far;
-                        backGound.DrawString(Unit, UnitFont, new SolidBrush(UnitColor), width - UnitRight, TopHeith + UnitTop, sff);
+                        using (SolidBrush unitBrush = new SolidBrush(UnitColor))
+                            backGound.DrawString(Unit, UnitFont, unitBrush, width - UnitRight, TopHeith + UnitTop, sff);
+                        sff.Dispose();
                     }
                     # endregion
                     # region 示例边框
@@ -963,6 +968,7 @@ namespace LorbeNo
                         }
                     }
                     # endregion
+                    borderpen.Dispose(); brush.Dispose(); p.Dispose(); cutlinep.Dispose(); sf.Dispose();
                     # endregion
                     // With no folder set, the PNG is embedded as a base64 data URI instead of
                     // being written to disk.

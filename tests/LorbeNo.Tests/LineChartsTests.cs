@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace LorbeNo.Tests
@@ -40,6 +41,26 @@ namespace LorbeNo.Tests
                 Assert.Equal(Color.Red.ToArgb(), png.GetPixel(95, 185).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), png.GetPixel(55, 165).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), png.GetPixel(95, 225).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void YMinValueMovesPointsAndAveragesDownAndKeepsTheRawLabels()
+        {
+            // The same data at YMinValue 0 and at YMinValue 10 (one 20 px step), with point labels,
+            // both average lines and no axes: the second image is the first moved 20 px down.
+            Site site = Site.Create();
+            string chart = "<cc1:LineCharts ID=\"L{0}\" runat=\"server\" JsDataSource=\"a,x,20 a,y,40 b,x,30 b,y,50\" YMinValue=\"{0}\""
+                + " YGroupValue=\"10\" YGroupLength=\"20\" XGroupLength=\"40\" AllAvgLineStyle=\"DottedLine\" AvgLineStyle=\"SolidLine\""
+                + " IsPointInfo=\"true\" IsCutlineShow=\"false\" IsXText=\"false\" IsYText=\"false\" IsScale=\"false\""
+                + " XLineStyle=\"None\" YLineStyle=\"None\" ChartsBorderStyle=\"None\" BorderStyle=\"None\" />";
+            MatchCollection images = Site.Images(site.Render(string.Format(chart, 0) + string.Format(chart, 10)));
+            using (Bitmap zero = Site.Png(images[0].Groups[3].Value))
+            using (Bitmap ten = Site.Png(images[1].Groups[3].Value))
+            {
+                for (int y = 0; y < zero.Height - 20; y++)
+                    for (int x = 0; x < zero.Width; x++)
+                        Assert.True(zero.GetPixel(x, y) == ten.GetPixel(x, y + 20), "pixel " + x + "," + y);
             }
         }
     }

@@ -18,5 +18,19 @@ namespace LorbeNo.Tests
                 Assert.Equal(Color.FromArgb(255, 136, 255).ToArgb(), png.GetPixel(150, 220).ToArgb());
             }
         }
+
+        [Fact]
+        public void AllZeroValuesDrawNoSlice()
+        {
+            Site site = Site.Create();
+            string html = site.Render("<cc1:PieCharts ID=\"P\" runat=\"server\" JsDataSource=\"a,0 b,0\" InTextStyle=\"None\" OutTextStyle=\"None\""
+                + " IsCutlineShow=\"false\" BorderStyle=\"None\" />");
+            using (Bitmap png = Site.Png(Site.Images(html)[0].Groups[3].Value))
+            {
+                for (int y = 0; y < png.Height; y++)
+                    for (int x = 0; x < png.Width; x++)
+                        Assert.True(png.GetPixel(x, y).ToArgb() == Color.White.ToArgb(), "pixel " + x + "," + y);
+            }
+        }
     }
 }
