@@ -140,15 +140,12 @@ namespace TestLorbeNo
             dic.Add(new string[] { "搜狗", "12月18日" }, 1596);
             dic.Add(new string[] { "有道", "12月18日" }, 2128);
             dic.Add(new string[] { "谷歌", "12月18日" }, 950);
-            // The sources are not identical. The Dictionary holds 950 for this engine on the
-            // second day, while the DataTable holds 1064. On the third day the Dictionary also
-            // repeats 2128 and 2413, so its charts differ from those built from the other sources.
-            dic.Add(new string[] { "必应", "12月18日" }, 950);
+            dic.Add(new string[] { "必应", "12月18日" }, 1064);
             dic.Add(new string[] { "百度", "12月19日" }, 6517);
             dic.Add(new string[] { "搜搜", "12月19日" }, 2128);
-            dic.Add(new string[] { "搜狗", "12月19日" }, 2128);
+            dic.Add(new string[] { "搜狗", "12月19日" }, 2337);
             dic.Add(new string[] { "有道", "12月19日" }, 2413);
-            dic.Add(new string[] { "谷歌", "12月19日" }, 2413);
+            dic.Add(new string[] { "谷歌", "12月19日" }, 1406);
             dic.Add(new string[] { "必应", "12月19日" }, 1501);
             #endregion
             #region 数据源【ChartsDataLists】
@@ -172,10 +169,7 @@ namespace TestLorbeNo
             item.Add(new ChartsValue(cc[0], cr[0], 4807));
             item.Add(new ChartsValue(cc[1], cr[0], 1482));
             item.Add(new ChartsValue(cc[2], cr[0], 1235));
-            // This cell holds 1235, the same as the cell above. The DataTable and Dictionary
-            // sources hold 1406 for this engine on the first day, so the charts built from item
-            // differ from the others here.
-            item.Add(new ChartsValue(cc[3], cr[0], 1235));
+            item.Add(new ChartsValue(cc[3], cr[0], 1406));
             item.Add(new ChartsValue(cc[4], cr[0], 2375));
             item.Add(new ChartsValue(cc[5], cr[0], 570));
             item.Add(new ChartsValue(cc[0], cr[1], 6517));
@@ -183,7 +177,7 @@ namespace TestLorbeNo
             item.Add(new ChartsValue(cc[2], cr[1], 1596));
             item.Add(new ChartsValue(cc[3], cr[1], 2128));
             item.Add(new ChartsValue(cc[4], cr[1], 950));
-            item.Add(new ChartsValue(cc[5], cr[1], 950));
+            item.Add(new ChartsValue(cc[5], cr[1], 1064));
             item.Add(new ChartsValue(cc[0], cr[2], 6517));
             item.Add(new ChartsValue(cc[1], cr[2], 2128));
             item.Add(new ChartsValue(cc[2], cr[2], 2337));
