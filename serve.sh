@@ -5,8 +5,8 @@
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
 port=${PORT:-8080}
-site="$here/002_TestLorbeNo/src"
-dotnet build "$here/002_TestLorbeNo/TestLorbeNo.csproj" -nologo -v q
+site="$here/TestLorbeNo"
+dotnet build "$site/TestLorbeNo.csproj" -nologo -v q
 tmp=$(mktemp -d)
 sed -e "s|@PORT@|$port|g" -e "s|@SITE@|$site|g" -e "s|@TMP@|$tmp|g" "$here/nginx.conf" > "$tmp/nginx.conf"
 user=""

@@ -11,7 +11,7 @@ namespace LorbeNo.Tests
         public void DefaultPageShowsNineChartsAsPngDataUris()
         {
             // The site's own page and web.config, beside its TestLorbeNo.dll and LorbeNo.dll.
-            string root = Path.Combine(Site.Root, "002_TestLorbeNo", "src");
+            string root = Path.Combine(Site.Root, "TestLorbeNo");
             Site site = Site.Create("Default.aspx", File.ReadAllText(Path.Combine(root, "Default.aspx")),
                 "web.config", File.ReadAllText(Path.Combine(root, "web.config")));
             string html = site.Get("Default.aspx");

@@ -25,7 +25,7 @@ namespace LorbeNo.Tests
             get
             {
                 string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!Directory.Exists(Path.Combine(dir, "002_TestLorbeNo")))
+                while (!Directory.Exists(Path.Combine(dir, "TestLorbeNo")))
                     dir = Path.GetDirectoryName(dir);
                 return dir;
             }
