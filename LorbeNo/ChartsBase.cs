@@ -42,15 +42,14 @@ namespace LorbeNo
                 #region 配置文件(web.config)自动配置路径
                 // Default path is a site-root file; a "LorbeNoConfig" connection string
                 // replaces it only when lockItem is true and the string is not empty.
-                ConnectionStringSettings css = new ConnectionStringSettings();
                 string xmlpath = "/LorbeNoConfig.xml";
-                css = System.Configuration.ConfigurationManager.ConnectionStrings["LorbeNoConfig"];
+                ConnectionStringSettings css = System.Configuration.ConfigurationManager.ConnectionStrings["LorbeNoConfig"];
                 if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
-                    xmlpath = css.ConnectionString.ToString();
+                    xmlpath = css.ConnectionString;
                 // A new Page is built only to reach Server.MapPath, so this needs a live
                 // HttpContext; an instance built outside a request leaves the file to a later one.
                 Page p = new Page();
-                xmlpath = p.Page.Server.MapPath(xmlpath);
+                xmlpath = p.Server.MapPath(xmlpath);
                 if ( File.Exists(xmlpath) )
                 {
                     System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
@@ -72,13 +71,13 @@ namespace LorbeNo
                                     switch ( xd2.Name )
                                     {
                                         case "PiePath":
-                                            picpath = (string)xd2.Attributes["Path"].Value;
+                                            picpath = xd2.Attributes["Path"].Value;
                                             break;
                                         case "BarPath":
-                                            barpath = (string)xd2.Attributes["Path"].Value;
+                                            barpath = xd2.Attributes["Path"].Value;
                                             break;
                                         case "LinePath":
-                                            linepath = (string)xd2.Attributes["Path"].Value;
+                                            linepath = xd2.Attributes["Path"].Value;
                                             break;
                                     }
                                 }
@@ -232,16 +231,15 @@ namespace LorbeNo
             // Web.config paths load when the type is first used; a locked, non-empty entry wins
             // over the built-in null, and the XML file read by the first instance can override it
             // again.
-            ConnectionStringSettings css = new ConnectionStringSettings();
-            css = System.Configuration.ConfigurationManager.ConnectionStrings["PiePath"];
+            ConnectionStringSettings css = System.Configuration.ConfigurationManager.ConnectionStrings["PiePath"];
             if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
-                picpath = css.ConnectionString.ToString();
+                picpath = css.ConnectionString;
             css = System.Configuration.ConfigurationManager.ConnectionStrings["BarPath"];
             if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
-                barpath = css.ConnectionString.ToString();
+                barpath = css.ConnectionString;
             css = System.Configuration.ConfigurationManager.ConnectionStrings["LinePath"];
             if ( css != null && css.LockItem && !string.IsNullOrEmpty(css.ConnectionString) )
-                linepath = css.ConnectionString.ToString();
+                linepath = css.ConnectionString;
             #endregion
         }
         #endregion
@@ -254,13 +252,11 @@ namespace LorbeNo
         {
             // Parses hex digit by digit from the right: "3c" gives 12*1 + 3*16 = 60. Any character
             // that is not 0-9 or a-f counts as 0 instead of failing.
-            int len = s.Length;
             s = s.ToLower();
             int result = 0;
             for ( int i = 0; i < s.Length; i++ )
             {
-                // len is taken before ToLower, which does not change length for these characters.
-                char c = s[len - i - 1];
+                char c = s[s.Length - i - 1];
                 int val = 0;
                 int.TryParse(c.ToString(), out val);
                 switch ( c )
@@ -332,14 +328,14 @@ namespace LorbeNo
         {
             get
             {
-                return f;
+                return chartsPath;
             }
             set
             {
-                f = value;
+                chartsPath = value;
             }
         }
-        private string f;
+        private string chartsPath;
         /// <summary>
         /// 是否显示标题(一般特征).
         /// </summary>
@@ -363,7 +359,7 @@ namespace LorbeNo
         {
             get
             {
-                return isAppendInfo; ;
+                return isAppendInfo;
             }
             set
             {
@@ -1416,15 +1412,15 @@ namespace LorbeNo
             {
                 // Newline, bell, backspace, single quote, backslash, carriage return, tab,
                 // vertical tab and form feed all become spaces, so string length is kept.
-                str = str.Replace( (char)10, ' ' );
-                str = str.Replace( (char)7, ' ' );
-                str = str.Replace( (char)8, ' ' );
-                str = str.Replace( (char)39, ' ' );
-                str = str.Replace( (char)92, ' ' );
-                str = str.Replace( (char)13, ' ' );
-                str = str.Replace( (char)9, ' ' );
-                str = str.Replace( (char)11, ' ' );
-                str = str.Replace((char)12,' ');
+                str = str.Replace( '\n', ' ' );
+                str = str.Replace( '\a', ' ' );
+                str = str.Replace( '\b', ' ' );
+                str = str.Replace( '\'', ' ' );
+                str = str.Replace( '\\', ' ' );
+                str = str.Replace( '\r', ' ' );
+                str = str.Replace( '\t', ' ' );
+                str = str.Replace( '\v', ' ' );
+                str = str.Replace('\f',' ');
             }
             return str;
         }
@@ -1453,10 +1449,10 @@ namespace LorbeNo
             // spaces, so a title containing a space is split apart.
             if ( !string.IsNullOrEmpty(JsDataSource) )
             {
-                string[] array = Convert.ToString(JsDataSource).Split(' ');
+                string[] array = JsDataSource.Split(' ');
                 ChartsDataLists clist = new ChartsDataLists();
                 ChartsRow crow = new ChartsRow("row0");
-                ChartsColumn ccolumn = new ChartsColumn("column0");
+                ChartsColumn ccolumn;
                 int i = 0;
                 foreach ( string s in array )
                 {
@@ -1586,12 +1582,10 @@ namespace LorbeNo
                 ChartsDataLists clist = new ChartsDataLists();
                 IDictionary table = o as IDictionary;
                 int j = 0;
-                ChartsRow crow = new ChartsRow("row");
-                ChartsColumn ccolumn = new ChartsColumn("column");
                 foreach ( DictionaryEntry temp in table )
                 {
-                    ccolumn = new ChartsColumn("column" + j.ToString());
-                    crow = new ChartsRow("row");
+                    ChartsColumn ccolumn = new ChartsColumn("column" + j.ToString());
+                    ChartsRow crow = new ChartsRow("row");
                     // A list key gives [column, row]; a missing row defaults to "row". A null
                     // value throws on ToString.
                     if ( temp.Key is IList )
@@ -1622,18 +1616,16 @@ namespace LorbeNo
             {
                 ChartsDataLists clist = new ChartsDataLists();
                 DataTable table = o as DataTable;
-                ChartsRow crow = new ChartsRow("row");
-                ChartsColumn ccolumn = new ChartsColumn("column");
                 int j = 0;
 
                 // Each table row becomes row0, row1 ... and each column is used by its ColumnName.
                 // DBNull and text become 0.
                 foreach ( DataRow temp in table.Rows )
                 {
-                    crow = new ChartsRow("row" + j.ToString());
+                    ChartsRow crow = new ChartsRow("row" + j.ToString());
                     foreach ( DataColumn temp2 in table.Columns )
                     {
-                        ccolumn = new ChartsColumn(temp2.ColumnName);
+                        ChartsColumn ccolumn = new ChartsColumn(temp2.ColumnName);
                         double d = 0;
                         double.TryParse(temp[temp2].ToString(), out d);
                         ChartsValue cv = new ChartsValue(ccolumn, crow, d);
