@@ -59,9 +59,6 @@ namespace LorbeNo
         /// <param name="o">值</param>
         public ChartsValue(ChartsRow r, ChartsColumn c, double o)
         {
-            row = new ChartsRow();
-            column = new ChartsColumn();
-            // The objects created just above are always replaced by r and c.
             row = r;
             column = c;
             value = o;
@@ -74,8 +71,6 @@ namespace LorbeNo
         /// <param name="o">值</param>
         public ChartsValue(ChartsColumn c, ChartsRow r, double o)
         {
-            row = new ChartsRow();
-            column = new ChartsColumn();
             row = r;
             column = c;
             value = o;
@@ -312,8 +307,7 @@ namespace LorbeNo
             // control. Data and identity properties are skipped so each instance keeps its own.
             if (!string.IsNullOrEmpty(TemplateName) && TemplatePieCharts.ContainsKey(TemplateName))
             {
-                PieCharts lines = this;
-                Type t = lines.GetType();
+                Type t = GetType();
                 PieCharts l = TemplatePieCharts[TemplateName];
                 Type st = l.GetType();
                 System.Reflection.PropertyInfo[] ps = t.GetProperties();
@@ -327,7 +321,7 @@ namespace LorbeNo
                             // The template must have the same type, because each property is
                             // looked up on it by name.
                             object o = st.GetProperty(p.Name).GetValue(l, null);
-                            p.SetValue(lines, o, null);
+                            p.SetValue(this, o, null);
                         }
                     }
                 }
