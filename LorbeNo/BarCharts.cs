@@ -48,7 +48,6 @@ namespace LorbeNo
             this.YGroupLength = 10;
             this.XGroupLength = 10;
             this.YLineStyle = LineStyle.DottedLine;
-            this.YLineStyle = LineStyle.DottedLine;
             this.XTextStyle = TextShowStyle.Level;
             this.XLineStyle = LineStyle.DottedLine;
             this.IsPointInfo = true;
@@ -240,7 +239,7 @@ namespace LorbeNo
         [Category("图表设计")]
         public int XTextSeparateCount
         {
-            // Stored as at least 1 for the same reason as YTextSeparateCount: ShowView takes "row
+            // Stored as at least 1 for the same reason as YTextSeparateCount: ShowView takes "group
             // % XTextSeparateCount".
             get { return xTextSeparateCount; }
             set { xTextSeparateCount = value <= 0 ? 1 : value; }
@@ -663,8 +662,7 @@ namespace LorbeNo
        {
            if (!string.IsNullOrEmpty(TemplateName) && TemplateBarCharts.ContainsKey(TemplateName))
            {
-               var b1 = this;
-               var t1 = b1.GetType();
+               var t1 = GetType();
                var b2 = TemplateBarCharts[TemplateName];
                var t2 = b2.GetType();
                PropertyInfo[] Properties = t1.GetProperties();
@@ -680,7 +678,7 @@ namespace LorbeNo
                        // GetProperty is looked up by name on the template's own type. The template
                        // comes from a BarCharts dictionary, so the same property exists on it.
                        var value = t2.GetProperty(Property.Name).GetValue(b2, null);
-                       Property.SetValue(b1, value, null);
+                       Property.SetValue(this, value, null);
                    }
                }
            }
@@ -721,31 +719,31 @@ namespace LorbeNo
                 {
                     // This branch only fixes ImgStr and checks for an existing file. The file is
                     // written later, in the save step.
-                    string Path = "";
+                    string path = "";
                     if (ProPage != null)
-                        Path = ProPage.Server.MapPath(Barpath);
+                        path = ProPage.Server.MapPath(Barpath);
                     else
-                        Path = Page.Server.MapPath(Barpath);
-                    if (!Directory.Exists(Path))
+                        path = Page.Server.MapPath(Barpath);
+                    if (!Directory.Exists(path))
                     {
                         // A folder that does not exist is an error here. It is not created.
-                        throw new FileNotFoundException("未能找到路径:\"" + Path + "\"");
+                        throw new FileNotFoundException("未能找到路径:\"" + path + "\"");
                     }
                     // The file name depends only on Title and ID. Controls that share both will
                     // write to and read the same PNG.
-                    string FileName =
+                    string fileName =
                         ((!string.IsNullOrEmpty(Title) && Title != string.Empty && Title.Trim() != "")
                         ? (Title + "_" + ID) : ID) + "_BarCharts.png";
-                    ImgStr = Barpath + FileName;
+                    ImgStr = Barpath + fileName;
                     // An existing file is reused as is and nothing is redrawn. Changes to data or
                     // style will not show until that PNG is deleted.
-                    if (File.Exists(Path + FileName))
+                    if (File.Exists(path + fileName))
                         return;
                 }
                 // The outer bitmap is the plot area plus the four margins. The plot area itself is
                 // Width × Heith at (LeftWidth, TopHeith).
                 int width = GetWidth(), heith = GetHeight();
-                Bitmap bmp = new Bitmap(GetWidth(), GetHeight());
+                Bitmap bmp = new Bitmap(width, heith);
                 using (bmp)
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
@@ -755,10 +753,10 @@ namespace LorbeNo
                     g.Clear(BackGroundColor);
                     //外框
                     var borderpen = new Pen(BorderColor);
-                    bool y = GetPenStyle(borderpen, BorderStyle);
+                    bool isBorder = GetPenStyle(borderpen, BorderStyle);
                     // The border is drawn at width-1 and heith-1 so its right and bottom edges
                     // stay inside the bitmap.
-                    if (y) g.DrawRectangle(borderpen, 0, 0, width - 1, heith - 1);
+                    if (isBorder) g.DrawRectangle(borderpen, 0, 0, width - 1, heith - 1);
                     //标题
                     DrawTitle(g, width);
                     //表格
@@ -781,7 +779,7 @@ namespace LorbeNo
                     }
                     //根据分组样式(行分组,列分租)
                     //控制器只包含列分组,行分组 转化为列分组
-                    ChartsDataLists d1 = new ChartsDataLists();
+                    ChartsDataLists d1;
                     // Drawing always walks columns as groups and rows as bars. Row grouping is
                     // handled by transposing the data first.
                     if (GroupStyle == GroupStyles.Row)
@@ -832,10 +830,10 @@ namespace LorbeNo
                                pointHorVer.X - fonthei / 2, pointVerH.Y - YInitGap - (float)YGroupLength * i, format);
                         }
                     }
-                    // row counts groups (columns) and cong counts bars within the current group.
+                    // group counts groups (columns) and cong counts bars within the current group.
                     // xtick is the running x pixel. xLineWidth adds up the bar cells of the
                     // current group so the group label can be centred.
-                    int row = 0, cong = 0, xtick = 0, cutlineinterval = 0, xLineWidth = 0;
+                    int group = 0, cong = 0, xtick = 0, cutlineinterval = 0, xLineWidth = 0;
                     //横坐标的刻度
                     xtick = (int)pointHorVer.X + XInitGap;
                     Color color = new Color();
@@ -853,7 +851,7 @@ namespace LorbeNo
                     }
                     //条形图的边框颜色
                     Pen borderbarPen = new Pen(Color.Black);
-                    bool extheresult1 = GetPenStyle(borderbarPen, BarBorderStyle);
+                    bool isBarBorder = GetPenStyle(borderbarPen, BarBorderStyle);
                     borderbarPen.Color = BarBorderColor;
                     Rectangle rt1 = new Rectangle();
                     format.Dispose();
@@ -862,7 +860,7 @@ namespace LorbeNo
                     int cutlineleft = 0, cutlinetop = 0;
                     int cutlineWidth = 0, cutlineHeight = 0;
                     Pen cutlineBorderPen = new Pen(Color.Black);
-                    bool flag = this.GetPenStyle(cutlineBorderPen, this.cutlineBorder);
+                    bool isCutlineBorder = this.GetPenStyle(cutlineBorderPen, this.cutlineBorder);
                     cutlineBorderPen.Color = CutlineBorderColor;
                     foreach (ChartsColumn c in d1.Columns)
                     {
@@ -871,7 +869,7 @@ namespace LorbeNo
                         // tick.
                         for (int i = 0; i < ApartGroupCount; ++i)
                         {
-                            if (row != 0)
+                            if (group != 0)
                             {
                                 xtick += (int)XGroupLength;
                                 if (result1)
@@ -917,13 +915,13 @@ namespace LorbeNo
                             // Colour is chosen by the bar's position in its group, so the n-th row
                             // has the same colour in every group and matches its legend entry. The
                             // Colors table must have an entry for every row.
-                            color = Color.FromArgb((int)Colors[cong][0], (int)Colors[cong][1], (int)Colors[cong][2]);
+                            color = Color.FromArgb(Colors[cong][0], Colors[cong][1], Colors[cong][2]);
                             brushText.Color = color;
                             // The bar fills the cell just passed, inset by scaleLenght on each
                             // side. With the defaults that is a bar 10 - 2·3 = 4 pixels wide.
                             rt1 = new Rectangle(xtick - (int)XGroupLength + scaleLenght, llen, (int)XGroupLength - 2 * scaleLenght, lhei);
                             g.FillRectangle(brushText, rt1);
-                            if (extheresult1)
+                            if (isBarBorder)
                             {
                                 g.DrawRectangle(borderbarPen, rt1);
                             }
@@ -942,7 +940,7 @@ namespace LorbeNo
                                 infoFormat.Dispose();
                             }
                             //绘画示例图
-                            if (row == 0)
+                            if (group == 0)
                             {
                                 bool PainCut = true;
                                 // CutlineValign is set to Right just before it is tested, so the
@@ -974,8 +972,7 @@ namespace LorbeNo
                                         string text = d1.Rows[cong].Title;
                                         rt1 = new Rectangle(cutlineleft, top, this.CutlineWidth, this.CutlineHeight);
                                         g.FillRectangle(brushText, rt1);
-                                        bool flag1 = flag;
-                                        if (flag1)
+                                        if (isCutlineBorder)
                                         {
                                             g.DrawRectangle(cutlineBorderPen, rt1);
                                         }
@@ -991,21 +988,20 @@ namespace LorbeNo
                                         // swatch, then the legend text colour, and is set back to
                                         // InfoTextColor after the group.
                                         brushText.Color = CutlineInfoTextColor;
-                                        g.DrawString(text, this.CutlineInfoTextFont, brushText, (float)(cutlineleft + CutlineRight + this.CutlineWidth), (float)top);
+                                        g.DrawString(text, this.CutlineInfoTextFont, brushText, cutlineleft + CutlineRight + this.CutlineWidth, top);
                                     }
                                     else
                                     {
                                         int notebegin = cutlineinterval + cutlineleft;
                                         rt1 = new Rectangle(cutlineleft + cutlineinterval, cutlinetop, this.CutlineWidth, this.CutlineHeight);
                                         g.FillRectangle(brushText, rt1);
-                                        bool flag1 = flag;
-                                        if (flag1)
+                                        if (isCutlineBorder)
                                         {
                                             g.DrawRectangle(cutlineBorderPen, rt1);
                                         }
                                         brushText.Color = CutlineInfoTextColor;
                                         string text = d1.Rows[cong].Title;
-                                        g.DrawString(text, this.CutlineInfoTextFont, brushText, (float)(notebegin + CutlineRight + this.CutlineWidth), cutlinetop);
+                                        g.DrawString(text, this.CutlineInfoTextFont, brushText, notebegin + CutlineRight + this.CutlineWidth, cutlinetop);
                                         // Bottom layout places entries side by side. Each step
                                         // advances by the text width plus the swatch plus three
                                         // CutlineRight gaps.
@@ -1020,7 +1016,7 @@ namespace LorbeNo
                         }
                         brushText.Color = InfoTextColor;
                         //横坐标刻度的信息
-                        string xgroup = d1.Columns[row].Title;
+                        string xgroup = d1.Columns[group].Title;
                         // The label is centred over the group's bar cells only. xLineWidth does
                         // not count the gap cells.
                         int x = xtick - xLineWidth / 2;
@@ -1034,11 +1030,11 @@ namespace LorbeNo
                         }
                         // Only every XTextSeparateCount-th group is labelled, counting from the
                         // first.
-                        if (IsXText && (row) % XTextSeparateCount == 0)
+                        if (IsXText && (group) % XTextSeparateCount == 0)
                         {
                             g.DrawString(xgroup, InfoTextFont, brushText, x, pointHorVer.Y + (int)(InfoTextFont.Size / 2), format);
                         }
-                        row++;
+                        group++;
                         xLineWidth = 0;
                         cong = 0;
                     }
@@ -1047,8 +1043,7 @@ namespace LorbeNo
                         // The outer frame starts 10 px left of and 8 px above the first entry, and
                         // uses the size gathered while the legend was drawn.
                         Rectangle outlinerect = new Rectangle(cutlineleft - 10, cutlinetop - 8, cutlineWidth, cutlineHeight);
-                        bool flag1 = this.GetPenStyle(borderbarPen, this.CutlineOutBorder);
-                        if (flag1)
+                        if (this.GetPenStyle(borderbarPen, this.CutlineOutBorder))
                         {
                             borderbarPen.Color = this.CutlineBorderOutColor;
                             g.DrawRectangle(borderbarPen, outlinerect);
@@ -1084,20 +1079,20 @@ namespace LorbeNo
                     //保存
                     if (!string.IsNullOrEmpty(Barpath))
                     {
-                        string Path = "";
+                        string path = "";
                         if (ProPage != null)
-                            Path = ProPage.Server.MapPath(Barpath);
+                            path = ProPage.Server.MapPath(Barpath);
                         else
-                            Path = Page.Server.MapPath(Barpath);
-                        if (!Directory.Exists(Path))
+                            path = Page.Server.MapPath(Barpath);
+                        if (!Directory.Exists(path))
                         {
-                            throw new FileNotFoundException("未能找到路径:\"" + Path + "\"");
+                            throw new FileNotFoundException("未能找到路径:\"" + path + "\"");
                         }
-                        string FileName =
+                        string fileName =
                              ((!string.IsNullOrEmpty(Title) && Title != string.Empty && Title.Trim() != "")
                              ? (Title + "_" + ID) : ID) + "_BarCharts.png";
-                        bmp.Save(Path + FileName, System.Drawing.Imaging.ImageFormat.Png);
-                        ImgStr = Barpath + FileName;
+                        bmp.Save(path + fileName, System.Drawing.Imaging.ImageFormat.Png);
+                        ImgStr = Barpath + fileName;
                     }
                     else
                     {
