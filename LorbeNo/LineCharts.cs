@@ -46,7 +46,6 @@ namespace LorbeNo {
             this.XTextStyle = TextShowStyle.Level;
 
             this.AllAvgLineStyle = LineStyle.StubLine;
-            this.XLineStyle = LineStyle.DottedLine;
 
             this.IsPointInfo = true;
             this.AllAvgLineColor = Color.Black;
@@ -91,7 +90,7 @@ namespace LorbeNo {
 
         private Int32 xTextSeparateCount;
         /// <summary>
-        /// y轴文字分割数,默认1
+        /// x轴文字分割数,默认1
         /// </summary>
         [Category("图表设计"), DefaultValue(1), Browsable(true),
         Description("y轴文字分割数,默认1")]
@@ -156,7 +155,7 @@ namespace LorbeNo {
 
         private Boolean isYText;
         /// <summary>
-        /// 是否显示x轴的刻度文字,默认显示
+        /// 是否显示y轴的刻度文字,默认显示
         /// </summary>
         [Category("图表设计"), DefaultValue(true), Browsable(true),
         Description("是否显示x轴的刻度文字,默认显示")]
@@ -177,7 +176,7 @@ namespace LorbeNo {
         [Category("图表设计"), DefaultValue(300), Browsable(true),
         Description("图表区域宽度\n"
         + "默认300,最大10000,最小10")]
-        public new Int32 Width {
+        public Int32 Width {
             set {
                 this.width = value;
             }
@@ -196,7 +195,7 @@ namespace LorbeNo {
         [Category("图表设计"), DefaultValue(200), Browsable(true),
         Description("图表区域高度\n"
         + "默认200,最大10000,最小10")]
-        public new Int32 Heith {
+        public Int32 Heith {
             set {
                 this.heith = value;
             }
@@ -614,8 +613,7 @@ namespace LorbeNo {
             // in markup are overwritten. Only the four names listed are kept. A missing
             // TemplateName or unknown key leaves the control as it is.
             if (!String.IsNullOrEmpty(this.TemplateName) && TemplateLineCharts.ContainsKey(this.TemplateName)) {
-                LineCharts charts = this;
-                System.Type type = charts.GetType();
+                System.Type type = this.GetType();
                 LineCharts t = TemplateLineCharts[this.TemplateName];
                 System.Type type1 = t.GetType();
                 System.Reflection.PropertyInfo[] relInfos = type.GetProperties();
@@ -629,7 +627,7 @@ namespace LorbeNo {
                             // This relies on the template exposing every property that this
                             // instance exposes.
                             Object value = type1.GetProperty(relInfo.Name).GetValue(t, null);
-                            relInfo.SetValue(charts, value, null);
+                            relInfo.SetValue(this, value, null);
                         }
                     }
                 }
@@ -734,7 +732,7 @@ namespace LorbeNo {
 
                     #region 画折线图内部样式
                     //算出数据的最大,最小值
-                    ChartsDataLists charts = new ChartsDataLists();
+                    ChartsDataLists charts;
                     // With Row grouping, rows and columns are swapped first, so series always come
                     // from Columns and x groups from Rows.
                     if (this.GroupStyle == GroupStyles.Row) {
@@ -906,7 +904,7 @@ namespace LorbeNo {
                     indexLinePen.Dispose();
                     indexLinePen = new System.Drawing.Pen(System.Drawing.Color.Black);
                     isIndexLine = this.GetPenStyle(indexLinePen, this.LineStyles);
-                    Color colors = new System.Drawing.Color();
+                    Color color = new System.Drawing.Color();
                     Boolean cutlineValign = true;
                     int cutlineDrawTop = 0, cutlineDrawLeft = 0, cutlineWidth = 0, cutlineHeight = 0;
                     if (IsCutlineShow) {
@@ -924,9 +922,9 @@ namespace LorbeNo {
                         System.Drawing.Point[] lines = new System.Drawing.Point[charts.Rows.Count];//每列数组
                         // Each series takes its colour from Colors[i], so Colors must have at
                         // least as many entries as there are series, each with three components.
-                        colors = Color.FromArgb(this.Colors[i][0], this.Colors[i][1], this.Colors[i][2]);
-                        indexLinePen.Color = colors;
-                        analysisTextBrush.Color = colors;
+                        color = Color.FromArgb(this.Colors[i][0], this.Colors[i][1], this.Colors[i][2]);
+                        indexLinePen.Color = color;
+                        analysisTextBrush.Color = color;
                         Double avgCg = 0;
                         for (Int32 j = 0; j < charts.Rows.Count; j++) {
                             // Reuses the positions computed in the x loop, so the nodes, the line
@@ -938,7 +936,7 @@ namespace LorbeNo {
                                         lines[j].X - NodeSize / 2, lines[j].Y - NodeSize / 2,
                                         (Single)this.NodeSize, (Single)this.NodeSize);
                                 } else {
-                                    using (System.Drawing.Pen nodePen = new System.Drawing.Pen(colors))
+                                    using (System.Drawing.Pen nodePen = new System.Drawing.Pen(color))
                                         g.DrawEllipse(nodePen,
                                             lines[j].X - NodeSize / 2, lines[j].Y - NodeSize / 2,
                                             (Single)this.NodeSize, (Single)this.NodeSize);
@@ -984,7 +982,7 @@ namespace LorbeNo {
                                 // slot is CutlineHeight + CutlineGap. The per-series average
                                 // entries take the next Columns.Count slots, and the overall
                                 // average comes after all of them.
-                                Int32 top = (Int32)(i * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop);
+                                Int32 top = i * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop;
                                 g.DrawLine(indexLinePen, cutlineDrawLeft, top, cutlineDrawLeft + CutlineWidth, top);
                                 if (this.NodeSize > 0) {//画头圆球
                                     g.FillEllipse(analysisTextBrush, cutlineDrawLeft - NodeSize / 2 + CutlineWidth / 2, top - NodeSize / 2, NodeSize, NodeSize);
@@ -1008,7 +1006,7 @@ namespace LorbeNo {
                                 if (bo) {//画平均值线
                                     // Average entries are offset by Columns.Count slots so they
                                     // follow all of the series entries in the list.
-                                    top = (Int32)(((charts.Columns.Count) + i) * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop);
+                                    top = ((charts.Columns.Count) + i) * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop;
                                     g.DrawLine(extPen, cutlineDrawLeft, top, cutlineDrawLeft + CutlineWidth, top);
                                     cutlineWidth += 26;
                                     cutlineHeight += (CutlineHeight + 5);
@@ -1027,7 +1025,7 @@ namespace LorbeNo {
                                         // With per-series averages shown, the overall entry goes
                                         // after 2 * Columns.Count slots. Without them it goes
                                         // after Columns.Count slots.
-                                        top = (Int32)((charts.Columns.Count) * 2 * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop);
+                                        top = (charts.Columns.Count) * 2 * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop;
                                         g.DrawLine(extPen, cutlineDrawLeft, top, cutlineDrawLeft + CutlineWidth, top);
                                         g.DrawString("总平均值", this.CutlineInfoTextFont,
                                             analysisTextBrush, cutlineDrawLeft + CutlineRight + CutlineWidth,
@@ -1045,7 +1043,7 @@ namespace LorbeNo {
                                         extPen.Color = AllAvgLineColor;
                                         bo1 = false;
                                         analysisTextBrush.Color = AllAvgLineColor;
-                                        top = (Int32)((charts.Columns.Count) * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop);
+                                        top = (charts.Columns.Count) * (CutlineHeight + CutlineGap) + CutlineTop + cutlineDrawTop;
                                         g.DrawLine(extPen, cutlineDrawLeft, top, cutlineDrawLeft + CutlineWidth, top);
                                         g.DrawString("总平均值", this.CutlineInfoTextFont,
                                             analysisTextBrush, cutlineDrawLeft + CutlineRight + CutlineWidth,
@@ -1068,7 +1066,7 @@ namespace LorbeNo {
                                     cutlineDrawTop + CutlineInfoTextFont.Size / 2 + CutlineHeight);
                                 if (this.NodeSize > 0) {//画头圆球
                                     g.FillEllipse(analysisTextBrush,
-                                        cutlineDrawLeft - NodeSize / 2 + jacketLeft + CutlineWidth / 2, (Single)cutlineDrawTop - NodeSize / 2 + CutlineInfoTextFont.Size / 2 + CutlineHeight, NodeSize, NodeSize);
+                                        cutlineDrawLeft - NodeSize / 2 + jacketLeft + CutlineWidth / 2, cutlineDrawTop - NodeSize / 2 + CutlineInfoTextFont.Size / 2 + CutlineHeight, NodeSize, NodeSize);
                                 }
                                 analysisTextBrush.Color = CutlineInfoTextColor;
                                 String tempStr = charts.Columns[i].Title;
@@ -1172,9 +1170,9 @@ namespace LorbeNo {
                         img.Save(path + imgName, ImageFormat.Png);
                         this.ImgStr = this.Linepath + imgName;
                     } else {//否则输出到缓存
-                        using (System.IO.MemoryStream ex = new System.IO.MemoryStream()) {
-                            img.Save(ex, ImageFormat.Png);
-                            this.ImgStr = "data:image/png;base64," + Convert.ToBase64String(ex.ToArray());
+                        using (System.IO.MemoryStream ms = new System.IO.MemoryStream()) {
+                            img.Save(ms, ImageFormat.Png);
+                            this.ImgStr = "data:image/png;base64," + Convert.ToBase64String(ms.ToArray());
                         }
                     }
                     #endregion
